@@ -128,9 +128,9 @@ RETURNS TABLE(col_text varchar, capacidad numeric, ocupacion numeric) LANGUAGE s
           AND (pi_gpmaq_cod IS NULL OR m.gpmaq_cod = pi_gpmaq_cod)
     )
     SELECT to_char(s.lunes, 'IYYY-IW')::varchar,
-           (SELECT coalesce(sum(planif_pkg.horas_dia(m.calendario_id, s.lunes + d)), 0)
+           (SELECT round(coalesce(sum(planif_pkg.horas_dia(m.calendario_id, s.lunes + d)), 0), 2)
             FROM maquinas m, generate_series(0, 6) d),
-           (SELECT coalesce(sum(extract(epoch FROM o.end_date - o.start_date) / 3600), 0)
+           (SELECT round(coalesce(sum(extract(epoch FROM o.end_date - o.start_date) / 3600), 0), 2)
             FROM planif_pkg.operaciones o JOIN maquinas m ON m.gpmaq_cod = o.gpmaq_cod
             WHERE o.empgrupo_cod = pi_empgrupo_cod AND o.emp_cod = pi_emp_cod
               AND o.start_date >= s.lunes AND o.start_date < s.lunes + 7)
