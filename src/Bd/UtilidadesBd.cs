@@ -17,17 +17,9 @@ namespace Dalrazo.Api.Bd
                 p_conexion.Open();
             using (IDbTransaction v_transaccion = p_conexion.BeginTransaction())
             {
-                try
-                {
-                    T v_resultado = p_funcion(v_transaccion);
-                    v_transaccion.Commit();
-                    return v_resultado;
-                }
-                catch
-                {
-                    v_transaccion.Rollback();
-                    throw;
-                }
+                T v_resultado = p_funcion(v_transaccion);
+                v_transaccion.Commit();
+                return v_resultado;
             }
         }
     }
