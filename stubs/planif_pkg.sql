@@ -96,20 +96,19 @@ RETURNS TABLE(empgrupo_cod varchar, emp_cod varchar, cod varchar, nombre varchar
     ORDER BY e.emp_cod, e.cod
 $$;
 
+-- Without a calendar ID, one row per calendar with its own hours; with one, a row per special day of it
 CREATE OR REPLACE FUNCTION planif_pkg.dame_lista_calendarios(p_gpcalentip_cod varchar, p_opciones varchar)
 RETURNS TABLE(id varchar, descrip varchar, h_ini_man varchar, h_fin_man varchar, h_ini_tar varchar, h_fin_tar varchar, horas varchar, dias varchar, dia varchar) LANGUAGE sql STABLE AS $$
-    SELECT c.id, c.descrip, to_char(c.h_ini_man, 'HH24:MI')::varchar, to_char(c.h_fin_man, 'HH24:MI')::varchar,
-           to_char(c.h_ini_tar, 'HH24:MI')::varchar, to_char(c.h_fin_tar, 'HH24:MI')::varchar,
-           planif_pkg.horas(c.h_ini_man, c.h_fin_man, c.h_ini_tar, c.h_fin_tar), c.dias, NULL::varchar
+    SELECT c.id, c.descrip, to_char(h.h_ini_man, 'HH24:MI')::varchar, to_char(h.h_fin_man, 'HH24:MI')::varchar,
+           to_char(h.h_ini_tar, 'HH24:MI')::varchar, to_char(h.h_fin_tar, 'HH24:MI')::varchar,
+           planif_pkg.horas(h.h_ini_man, h.h_fin_man, h.h_ini_tar, h.h_fin_tar), c.dias, to_char(h.dia, 'YYYY-MM-DD')::varchar
     FROM planif_pkg.calendarios c
-    WHERE p_gpcalentip_cod IS NULL
-    UNION ALL
-    SELECT c.id, c.descrip, to_char(e.h_ini_man, 'HH24:MI')::varchar, to_char(e.h_fin_man, 'HH24:MI')::varchar,
-           to_char(e.h_ini_tar, 'HH24:MI')::varchar, to_char(e.h_fin_tar, 'HH24:MI')::varchar,
-           planif_pkg.horas(e.h_ini_man, e.h_fin_man, e.h_ini_tar, e.h_fin_tar), c.dias, to_char(e.dia, 'YYYY-MM-DD')::varchar
-    FROM planif_pkg.calendario_dias e JOIN planif_pkg.calendarios c ON c.id = e.calendario_id
-    WHERE e.calendario_id = p_gpcalentip_cod
-    ORDER BY 1, 9
+    JOIN (SELECT k.id AS calendario_id, NULL::date AS dia, k.h_ini_man, k.h_fin_man, k.h_ini_tar, k.h_fin_tar
+          FROM planif_pkg.calendarios k WHERE p_gpcalentip_cod IS NULL
+          UNION ALL
+          SELECT e.calendario_id, e.dia, e.h_ini_man, e.h_fin_man, e.h_ini_tar, e.h_fin_tar
+          FROM planif_pkg.calendario_dias e WHERE e.calendario_id = p_gpcalentip_cod) h ON h.calendario_id = c.id
+    ORDER BY c.id, h.dia
 $$;
 
 -- Weeks from the week of F_DESDE (today when null) to F_HASTA, or N_SEMANAS weeks (one when both are null)
